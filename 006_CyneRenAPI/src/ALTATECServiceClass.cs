@@ -193,7 +193,6 @@ namespace CyneRen.API
                         List<string> callsToMake = extractedPatients[patientCounter].PatType == PatientType.MEDICAL
                             ? ApiMRCallsToMake : ApiDemoCallsToMake;
 
-                        // DeletePatient only writes a log line in the code shown.
                         if (extractedPatients[patientCounter].PatType == PatientType.MEDICAL)
                         {
                             DeletePatient(patientId);
@@ -281,7 +280,9 @@ namespace CyneRen.API
                                 xmlLoader.ParseXmlString(transformedString3);
                             }
                         }
-                        
+
+                        xmlLoader.LoadParsedFiles();
+
                         // Pads the patient's time up to apiWait, measured by the lap value, to
                         // space out API calls. There is no sleep if the calls already took longer.
                         int remainder = apiWait - (int)watch.Lap();
@@ -304,12 +305,13 @@ namespace CyneRen.API
                 // last-run date.
                 TimerInterval = WebServiceAccess.GetPollInterval(practice);
                 WebServiceAccess.LogSuccessfulRun(practice, startedWorkAt);
-                base.DoWork();
             }
             catch (Exception exx)
             {
                 Logger.LogError(this.ToString(), exx.Message, false);
             }
+            // Runs after a failed run too, so the timer restarts for the next tick.
+            base.DoWork();
         }
         
         private void DeletePatient(int patid)
@@ -317,6 +319,11 @@ namespace CyneRen.API
             try
             {
                 Logger.LogInfo(this.ToString(), "About to Delete Patient: " + patid.ToString(), false);
+                Evmeria.PrivoFen.Data.Loader.ExternalTableLoader.OdbcCommandExecutor.ExecuteNonQuery("delete from patient where dbid = ?", patid.ToString());
+                foreach (string table in new[] { "event", "issue", "consultation", "patientstatus" })
+                {
+                    Evmeria.PrivoFen.Data.Loader.ExternalTableLoader.OdbcCommandExecutor.ExecuteNonQuery("delete from " + table + " where patientid = ?", patid.ToString());
+                }
             }
             catch (Exception exx)
             {

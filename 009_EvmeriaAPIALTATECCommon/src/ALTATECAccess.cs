@@ -11,6 +11,11 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
         /// </summary>
         public IEMPACC_Call m_emPACC;
 
+        public ALTATECAccess(IEMPACC_Call emPACC)
+        {
+            m_emPACC = emPACC;
+        }
+
         #region IAccess Members
 
         /// <summary>
@@ -57,11 +62,11 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
 
             if (Login())
             {
-                // No culture is given, so the '/' and ':' in this format are replaced by the
-                // current culture's date and time separators.
+                // A 24-hour clock. No culture is given, so the '/' and ':' in this format are
+                // replaced by the current culture's date and time separators.
                 m_emPACC.GetChangedPatients(
                     m_emPACC.SessionID, 
-                    since.ToString("dd/MM/yyyy hh:mm"), out kar, out qar, out iVar);
+                    since.ToString("dd/MM/yyyy HH:mm"), out kar, out qar, out iVar);
 
                 if (Convert.ToInt32(iVar) == 1)
                 {
@@ -174,7 +179,7 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             if (Login())
             {
                 // The date is sent in the same text form as in GetChangedPatients.
-                m_emPACC.GetChangedPatientsMR(m_emPACC.SessionID, since.ToString("dd/MM/yyyy hh:mm"), out kar, out qar, out iVar);
+                m_emPACC.GetChangedPatientsMR(m_emPACC.SessionID, since.ToString("dd/MM/yyyy HH:mm"), out kar, out qar, out iVar);
 
                 if (Convert.ToInt32(iVar) == 1)
                 {

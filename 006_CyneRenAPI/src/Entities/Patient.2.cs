@@ -4,16 +4,6 @@ namespace CyneRen.API.Entities
 {
     public partial class Patient
     {
-        public Patient(int patientNumber, PatientType pType)
-        {
-            PatientNumber = patientNumber;
-            PatType = pType;
-        }
-
-        public int PatientNumber { get; set; }
-
-        public PatientType PatType { get; set; }
-
         public override string ToString()
         {
             return string.Format("PatientNo: {0}", PatientNumber);

@@ -1,6 +1,6 @@
 namespace CyneRen.API.Entities
 {
-    public class Patient
+    public partial class Patient
     {
         private int m_number;
         private PatientType m_PatType;
@@ -33,14 +33,6 @@ namespace CyneRen.API.Entities
             {
                 m_PatType = value;
             }
-        }
-
-        public override bool Equals(object obj)
-        {
-
-            // Two patients are equal when their numbers match; PatType is ignored, and null or any
-            // non-Patient object gives false.
-            return ((obj is Patient) && m_number == ((Patient)obj).m_number);
         }
     }
 }

@@ -16,14 +16,3 @@ namespace Evmeria.PrivoFen.Data.Loader.DatabaseObjectHelpers
 
     }
 }
-
-namespace Evmeria.PrivoFen.Data.DatabaseObjectHelpers
-{
-	#region interface IDbObject
-
-	public interface IDbObject
-	{
-		string ToInsertString();
-	}
-	#endregion
-}
