@@ -34,7 +34,7 @@ namespace CyneRen.API
             }
             finally
             {
-                ((IClientChannel)channel).Abort();
+                ((IClientChannel)channel).Close();
             }
         }
 

@@ -179,14 +179,14 @@ namespace Evmeria.PrivoFen.Data.DatabaseObjectHelpers
 		public string ToInsertString()
 		{
 			return "insert into patientstatus values ("
-				+ SqlLiteral(PatientId.Substring(0, 15)) + " , "
-				+ SqlLiteral(StatusDate.Substring(0, 25)) + " , "
-				+ SqlLiteral(CodeVaule.Substring(0, 15)) + " , "
-				+ SqlLiteral(CodeScheme.Substring(0, 20)) + " , "
-				+ SqlLiteral(CodeTerm.Substring(0, 200)) + " , "
-				+ SqlLiteral(PatientTypeValue.Substring(0, 15)) + " , "
-				+ SqlLiteral(PatientTypeTerm.Substring(0, 200)) + " , "
-				+ SqlLiteral(PatientTypeScheme.Substring(0, 20))
+				+ SqlLiteral(PatientId.PadRight(15).Substring(0, 15)) + " , "
+				+ SqlLiteral(StatusDate.PadRight(25).Substring(0, 25)) + " , "
+				+ SqlLiteral(CodeVaule.PadRight(15).Substring(0, 15)) + " , "
+				+ SqlLiteral(CodeScheme.PadRight(20).Substring(0, 20)) + " , "
+				+ SqlLiteral(CodeTerm.PadRight(200).Substring(0, 200)) + " , "
+				+ SqlLiteral(PatientTypeValue.PadRight(15).Substring(0, 15)) + " , "
+				+ SqlLiteral(PatientTypeTerm.PadRight(200).Substring(0, 200)) + " , "
+				+ SqlLiteral(PatientTypeScheme.PadRight(20).Substring(0, 20))
 				+ ")";
 		}
 

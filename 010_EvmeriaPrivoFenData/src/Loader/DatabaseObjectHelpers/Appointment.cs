@@ -260,6 +260,21 @@ namespace Evmeria.PrivoFen.Data.Loader.DatabaseObjectHelpers
 
             private void PopulateMyProps(string[] p)
             {
+                SlotID = p[0];
+                SiteID = p[1];
+                Date = p[2];
+                StartTime = p[3];
+                Duration = p[4];
+                Notes = p[5];
+                Reason = p[6];
+                SessionName = p[7];
+                SessionDBID = p[8];
+                Status = p[9];
+                HolderDBID = p[10];
+                HolderRefID = p[11];
+                HolderTitle = p[12];
+                HolderFirstNames = p[13];
+                HolderLastName = p[14];
             }
 	#region IDbObject Members
 
@@ -271,35 +286,35 @@ namespace Evmeria.PrivoFen.Data.Loader.DatabaseObjectHelpers
         {
 			 string result =
                 @"insert into Appointment values ("+
-SqlLiteral(SlotID.Substring(0, 15))+
+SqlLiteral(SlotID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(SiteID.Substring(0, 15))+
+SqlLiteral(SiteID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(Date.Substring(0, 25))+
+SqlLiteral(Date.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(StartTime.Substring(0, 15))+
+SqlLiteral(StartTime.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(Duration.Substring(0, 15))+
+SqlLiteral(Duration.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(Notes.Substring(0, 300))+
+SqlLiteral(Notes.PadRight(300).Substring(0, 300))+
 " , " +
-SqlLiteral(Reason.Substring(0, 100))+
+SqlLiteral(Reason.PadRight(100).Substring(0, 100))+
 " , " +
-SqlLiteral(SessionName.Substring(0, 100))+
+SqlLiteral(SessionName.PadRight(100).Substring(0, 100))+
 " , " +
-SqlLiteral(SessionDBID.Substring(0, 15))+
+SqlLiteral(SessionDBID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(Status.Substring(0, 25))+
+SqlLiteral(Status.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(HolderDBID.Substring(0, 15))+
+SqlLiteral(HolderDBID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(HolderRefID.Substring(0, 15))+
+SqlLiteral(HolderRefID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(HolderTitle.Substring(0, 50))+
+SqlLiteral(HolderTitle.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(HolderFirstNames.Substring(0, 300))+
+SqlLiteral(HolderFirstNames.PadRight(300).Substring(0, 300))+
 " , " +
-SqlLiteral(HolderLastName.Substring(0, 120))+
+SqlLiteral(HolderLastName.PadRight(120).Substring(0, 120))+
 ")"
 				;
 			return result;

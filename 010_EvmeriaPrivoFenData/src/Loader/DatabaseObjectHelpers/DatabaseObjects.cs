@@ -480,30 +480,30 @@ EVENTDBID INTEGER
 			// consultation table's column order. GUID comes second here, as in ToString. Every
 			// value, numeric or not, goes out as a quoted string literal.
 			return "insert into consultation values (" +
-				SqlLiteral(PatientID.Substring(0,15)) + " , " +
-				SqlLiteral(GUID.Substring(0,50)) + " , " +
-				SqlLiteral(DBID.Substring(0,15)) + " , " +
-				SqlLiteral(RefID.Substring(0,15)) + " , " +
-				SqlLiteral(FileStatus.Substring(0,3)) + " , " +
-				SqlLiteral(AssignedDate.Substring(0,25)) + " , " +
-				SqlLiteral(DatePart.Substring(0,10)) + " , " +
-				SqlLiteral(UserID.Substring(0,15)) + " , " +
-				SqlLiteral(LocationID.Substring(0,15)) + " , " +
-				SqlLiteral(LocationTypeID.Substring(0,15)) + " , " +
-				SqlLiteral(AccompanyingHCPID.Substring(0,15)) + " , " +
-				SqlLiteral(ConsultationType.Substring(0,15)) + " , " +
-				SqlLiteral(Duration.Substring(0,20)) + " , " +
-				SqlLiteral(TravelTime.Substring(0,20)) + " , " +
-				SqlLiteral(AppointmentSlotID.Substring(0,25)) + " , " +
-				SqlLiteral(DataSource.Substring(0,15)) + " , " +
-				SqlLiteral(PolicyID.Substring(0,15)) + " , " +
-				SqlLiteral(OriginalAuthorDBID.Substring(0,15)) + " , " +
-				SqlLiteral(OriginalAuthorSystemDate.Substring(0,25)) + " , " +
-				SqlLiteral(ConsultationElementDBID.Substring(0,15)) + " , " +
-				SqlLiteral(HeaderValue.Substring(0,15)) + " , " +
-				SqlLiteral(HeaderScheme.Substring(0,20)) + " , " +
-				SqlLiteral(HeaderTerm.Substring(0,200)) + " , " +
-				SqlLiteral(EventDBID.Substring(0,15)) + 
+				SqlLiteral(PatientID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(GUID.PadRight(50).Substring(0,50)) + " , " +
+				SqlLiteral(DBID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(RefID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(FileStatus.PadRight(3).Substring(0,3)) + " , " +
+				SqlLiteral(AssignedDate.PadRight(25).Substring(0,25)) + " , " +
+				SqlLiteral(DatePart.PadRight(10).Substring(0,10)) + " , " +
+				SqlLiteral(UserID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(LocationID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(LocationTypeID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(AccompanyingHCPID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(ConsultationType.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(Duration.PadRight(20).Substring(0,20)) + " , " +
+				SqlLiteral(TravelTime.PadRight(20).Substring(0,20)) + " , " +
+				SqlLiteral(AppointmentSlotID.PadRight(25).Substring(0,25)) + " , " +
+				SqlLiteral(DataSource.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(PolicyID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(OriginalAuthorDBID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(OriginalAuthorSystemDate.PadRight(25).Substring(0,25)) + " , " +
+				SqlLiteral(ConsultationElementDBID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(HeaderValue.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(HeaderScheme.PadRight(20).Substring(0,20)) + " , " +
+				SqlLiteral(HeaderTerm.PadRight(200).Substring(0,200)) + " , " +
+				SqlLiteral(EventDBID.PadRight(15).Substring(0,15)) + 
 				")";
 		}
 
@@ -960,29 +960,29 @@ TELEPHONE2 CHAR(50)
 			// Positional insert into location with 23 values, in the same order as ToString, all
 			// written as quoted literals.
 			return "insert into location values (" +
-				SqlLiteral(DBID.Substring(0,15)) + " , " +
-				SqlLiteral(RefID.Substring(0,15)) + " , " +
-				SqlLiteral(GUID.Substring(0,50)) + " , " +
+				SqlLiteral(DBID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(RefID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(GUID.PadRight(50).Substring(0,50)) + " , " +
 				SqlLiteral(FileStatus.PadRight(3).Substring(0,3)) + " , " +
-				SqlLiteral(LocationName.Substring(0,100)) + " , " +
-				SqlLiteral(LocationTypeID.Substring(0,15)) + " , " +
-				SqlLiteral(HouseNameFlat.Substring(0,100)) + " , " +
-				SqlLiteral(Street.Substring(0,100)) + " , " +
-				SqlLiteral(Village.Substring(0,100)) + " , " +
-				SqlLiteral(Town.Substring(0,100)) + " , " +
-				SqlLiteral(County.Substring(0,100)) + " , " +
-				SqlLiteral(PostCode.Substring(0,15)) + " , " +
-				SqlLiteral(Telephone1.Substring(0,100)) + " , " +
-				SqlLiteral(Telephone2.Substring(0,100)) + " , " +
-				SqlLiteral(NationalCode.Substring(0,8)) + " , " +
-				SqlLiteral(PCGCode.Substring(0,10)) + " , " +
-				SqlLiteral(PCTCode.Substring(0,10)) + " , " +
-				SqlLiteral(SeniorPartner.Substring(0,30)) + " , " +
-				SqlLiteral(Interchange.Substring(0,10)) + " , " +
-				SqlLiteral(Cypher.Substring(0,10)) + " , " +
-				SqlLiteral(Contact.Substring(0,20)) + " , " +
-				SqlLiteral(Email.Substring(0,100)) + " , " +
-				SqlLiteral(Fax.Substring(0,100)) + 
+				SqlLiteral(LocationName.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(LocationTypeID.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(HouseNameFlat.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(Street.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(Village.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(Town.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(County.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(PostCode.PadRight(15).Substring(0,15)) + " , " +
+				SqlLiteral(Telephone1.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(Telephone2.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(NationalCode.PadRight(8).Substring(0,8)) + " , " +
+				SqlLiteral(PCGCode.PadRight(10).Substring(0,10)) + " , " +
+				SqlLiteral(PCTCode.PadRight(10).Substring(0,10)) + " , " +
+				SqlLiteral(SeniorPartner.PadRight(30).Substring(0,30)) + " , " +
+				SqlLiteral(Interchange.PadRight(10).Substring(0,10)) + " , " +
+				SqlLiteral(Cypher.PadRight(10).Substring(0,10)) + " , " +
+				SqlLiteral(Contact.PadRight(20).Substring(0,20)) + " , " +
+				SqlLiteral(Email.PadRight(100).Substring(0,100)) + " , " +
+				SqlLiteral(Fax.PadRight(100).Substring(0,100)) + 
 				")";
 		}
 

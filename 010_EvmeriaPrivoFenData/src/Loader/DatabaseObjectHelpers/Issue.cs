@@ -660,75 +660,75 @@ MedicationOrIssue=p[34];
         {
 			 string result =
                 @"insert into Issue values ("+
-SqlLiteral(DBID.Substring(0, 15))+
+SqlLiteral(DBID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(PatientId.Substring(0, 15))+
+SqlLiteral(PatientId.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(RefID.Substring(0, 15))+
+SqlLiteral(RefID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(GUID.Substring(0, 50))+
+SqlLiteral(GUID.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(FileStatus.Substring(0, 3))+
+SqlLiteral(FileStatus.PadRight(3).Substring(0, 3))+
 " , " +
-SqlLiteral(OldGUID.Substring(0, 50))+
+SqlLiteral(OldGUID.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(AuthorisedUserID.Substring(0, 15))+
+SqlLiteral(AuthorisedUserID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(OriginalAuthor.Substring(0, 15))+
+SqlLiteral(OriginalAuthor.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(AssignedDate.Substring(0, 25))+
+SqlLiteral(AssignedDate.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(DateLastIssue.Substring(0, 25))+
+SqlLiteral(DateLastIssue.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(IssueMethod.Substring(0, 20))+
+SqlLiteral(IssueMethod.PadRight(20).Substring(0, 20))+
 " , " +
-SqlLiteral(DateRxExpire.Substring(0, 25))+
+SqlLiteral(DateRxExpire.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(Dosage.Substring(0, 50))+
+SqlLiteral(Dosage.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(Quantity.Substring(0, 15))+
+SqlLiteral(Quantity.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(QuantityUnits.Substring(0, 30))+
+SqlLiteral(QuantityUnits.PadRight(30).Substring(0, 30))+
 " , " +
-SqlLiteral(QuantityRepresentation.Substring(0, 30))+
+SqlLiteral(QuantityRepresentation.PadRight(30).Substring(0, 30))+
 " , " +
-SqlLiteral(Duration.Substring(0, 50))+
+SqlLiteral(Duration.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(MixtureIndicator.Substring(0, 50))+
+SqlLiteral(MixtureIndicator.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(DrugPreparationID.Substring(0, 15))+
+SqlLiteral(DrugPreparationID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(PrescriptionType.Substring(0, 15))+
+SqlLiteral(PrescriptionType.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(DrugSource.Substring(0, 50))+
+SqlLiteral(DrugSource.PadRight(50).Substring(0, 50))+
 " , " +
-SqlLiteral(RxReviewDate.Substring(0, 25))+
+SqlLiteral(RxReviewDate.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(AuthorisedIssue.Substring(0, 15))+
+SqlLiteral(AuthorisedIssue.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(IssueCount.Substring(0, 15))+
+SqlLiteral(IssueCount.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(Status.Substring(0, 3))+
+SqlLiteral(Status.PadRight(3).Substring(0, 3))+
 " , " +
-SqlLiteral(DispenserID.Substring(0, 15))+
+SqlLiteral(DispenserID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(EstimatedCost.Substring(0, 25))+
+SqlLiteral(EstimatedCost.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(IssuerID.Substring(0, 15))+
+SqlLiteral(IssuerID.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(DrugPreparationValue.Substring(0, 15))+
+SqlLiteral(DrugPreparationValue.PadRight(15).Substring(0, 15))+
 " , " +
-SqlLiteral(DrugPreparationScheme.Substring(0, 20))+
+SqlLiteral(DrugPreparationScheme.PadRight(20).Substring(0, 20))+
 " , " +
-SqlLiteral(DrugPreparationTerm.Substring(0, 200))+
+SqlLiteral(DrugPreparationTerm.PadRight(200).Substring(0, 200))+
 " , " +
-SqlLiteral(DrugPreparationOldCode.Substring(0, 25))+
+SqlLiteral(DrugPreparationOldCode.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(DrugPreparationMapCode.Substring(0, 25))+
+SqlLiteral(DrugPreparationMapCode.PadRight(25).Substring(0, 25))+
 " , " +
-SqlLiteral(DrugPreparationMapScheme.Substring(0, 10))+
+SqlLiteral(DrugPreparationMapScheme.PadRight(10).Substring(0, 10))+
 " , " +
-SqlLiteral(MedicationOrIssue.Substring(0, 11))+
+SqlLiteral(MedicationOrIssue.PadRight(11).Substring(0, 11))+
 ")"
 				;
 			return result;

@@ -132,11 +132,11 @@ DESCRIPTION CHAR(255)
         public string ToInsertString()
         {
             return "insert into locationtype values ("
-                + SqlLiteral(DBID.Substring(0, 15)) + " , "
-                + SqlLiteral(RefID.Substring(0, 15)) + " , "
-                + SqlLiteral(GUID.Substring(0, 50)) + " , "
-                + SqlLiteral(FileStatus.Substring(0, 3)) + " , "
-                + SqlLiteral(Description.Substring(0, 255))
+                + SqlLiteral(DBID.PadRight(15).Substring(0, 15)) + " , "
+                + SqlLiteral(RefID.PadRight(15).Substring(0, 15)) + " , "
+                + SqlLiteral(GUID.PadRight(50).Substring(0, 50)) + " , "
+                + SqlLiteral(FileStatus.PadRight(3).Substring(0, 3)) + " , "
+                + SqlLiteral(Description.PadRight(255).Substring(0, 255))
                 + ")";
         }
 

@@ -364,6 +364,25 @@ namespace Evmeria.PrivoFen.Data.Loader.DatabaseObjectHelpers
 
         private void PopulateMyProps(string[] p)
         {
+            this.DBID = p[0];
+            this.RefID = p[1];
+            this.GUID = p[2];
+            this.Mnemonic = p[3];
+            this.PCSUser = p[4];
+            this.ActiveALTATECUser = p[5];
+            this.Title = p[6];
+            this.FirstNames = p[7];
+            this.LastName = p[8];
+            this.CategoryDescription = p[9];
+            this.NationalCode = p[10];
+            this.PrescriptionCode = p[11];
+            this.GmcCode = p[12];
+            this.Scripts = p[13];
+            this.Consulter = p[14];
+            this.ContractStart = p[15];
+            this.Email = p[16];
+            this.RoleDBID = p[17];
+            this.RoleLocationID = p[18];
         }
 
         /// <summary>
