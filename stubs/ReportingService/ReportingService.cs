@@ -16,11 +16,17 @@ namespace ReportingService
 
         public static void Main()
         {
+            Open();
+            Console.WriteLine("Reporting stand-in listening");
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        public static ServiceHost Open()
+        {
             ServiceHost host = new ServiceHost(typeof(ReportingService));
             host.AddServiceEndpoint(typeof(ALTATECReportingSoap), new BasicHttpBinding(), ConfigurationManager.AppSettings["Address"]);
             host.Open();
-            Console.WriteLine("Reporting stand-in listening");
-            Thread.Sleep(Timeout.Infinite);
+            return host;
         }
 
         private static int Setting(string key)
