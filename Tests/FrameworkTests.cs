@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using System.Threading.Tasks;
 using CyneRen.API;
 using CyneRen.Core;
 using Evmeria.API.ALTATEC.Common;
@@ -72,11 +71,12 @@ namespace CyneRen.Tests
         {
             using (var countdown = new Countdown(2))
             {
-                Task waiter = Task.Run(() => countdown.Wait());
+                var waiter = new Thread(countdown.Wait);
+                waiter.Start();
                 countdown.Signal();
-                Assert.False(waiter.Wait(200));
+                Assert.False(waiter.Join(200));
                 countdown.Signal();
-                Assert.True(waiter.Wait(2000));
+                Assert.True(waiter.Join(2000));
             }
         }
     }
