@@ -40,7 +40,7 @@ namespace CyneRen.Tests
             Assert.Equal(2, Count(m_access.GetEvents(1001), "Event"));
             XmlDocument medication = m_access.GetMedicationIssues(1001);
             Assert.Equal(medication.DocumentElement.ChildNodes.Count, Count(medication, "Medication"));
-            Assert.Equal(1, Count(m_access.GetMedicalRecord(1001), "Appointment"));
+            Assert.Equal(2, Count(m_access.GetMedicalRecord(1001), "Appointment"));
             Assert.Equal(1, Count(m_access.GetPatientAppointments(new DateTime(2026, 11, 1), new DateTime(2026, 11, 30), 1001), "Appointment"));
             Assert.Equal(0, Count(m_access.GetPatientAppointments(new DateTime(2026, 12, 1), new DateTime(2026, 12, 31), 1001), "Appointment"));
         }
