@@ -1,3 +1,4 @@
+using System.Threading;
 using Evmeria.PrivoFen.Data.Loader.ExternalTableLoader;
 using Evmeria.PrivoFen.Data.Loader.Perparation.Xml;
 using Xunit;
@@ -36,6 +37,25 @@ namespace CyneRen.Tests
             Assert.Equal(1, Db.Count("consultation", "patientid = ?", "1002"));
             Assert.Equal(1, Db.Count("appointment", "slotid = ?", "8001"));
             Assert.Equal(1, Db.Count("staff", "lastname = ?", "Jones"));
+        }
+
+        [Fact]
+        public void RecordsAreReadPastUnknownChildrenCommentsAndWhitespace()
+        {
+            var loader = new XmlLoader();
+            bool parsed = false;
+            var reader = new Thread(() => parsed = loader.ParseXmlString(
+                "<MedicalRecord><Appointment><SlotID>8002</SlotID><!-- moved --><Room><Floor>2</Floor></Room><Date>21/11/2026</Date></Appointment></MedicalRecord>")) { IsBackground = true };
+            reader.Start();
+            Assert.True(reader.Join(5000) && parsed);
+            Assert.Equal("21/11/2026", loader.Appointments[0].Date);
+
+            var dataPrep = new XmlToDbObject();
+            reader = new Thread(() => dataPrep.ParseXmlString(
+                "<MedicalRecord>\n  <Patient>\n    <DBID>2001</DBID>\n    <Room>4</Room>\n    <FamilyName>Ng</FamilyName>\n  </Patient>\n</MedicalRecord>")) { IsBackground = true };
+            reader.Start();
+            Assert.True(reader.Join(5000));
+            Assert.Equal("Ng", dataPrep.Patients[0].FamilyName);
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.IO;
 using Evmeria.PrivoFen.Data.Loader.DatabaseObjectHelpers;
 using Evmeria.PrivoFen.Data.Loader.ExternalTableLoader;
 using Evmeria.PrivoFen.Data.DatabaseObjectHelpers;
+using Evmeria.PrivoFen.Logging;
 
 namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 {
@@ -210,8 +211,9 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                 Load(PatientStatus);
                 Load(Consultations);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Logger.LogError(ToString(), "Error in LoadParsedFiles:" + e.Message, false);
                 bResult = false;
             }
 
@@ -347,7 +349,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             appointment.HolderLastName = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -445,7 +454,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             user.RoleLocationID = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -496,7 +512,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             status.PatientTypeScheme = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -603,7 +626,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             eventRecord.CodeTerm = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -765,7 +795,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             issue.MedicationOrIssue = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -883,7 +920,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             consultation.EventDBID = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -1017,7 +1061,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             patient.EMAIL = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -1131,7 +1182,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             location.PCGCode = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 
@@ -1173,7 +1231,14 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
                             locationType.Description = reader.ReadString();
                             reader.Read();
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
+                }
+                else
+                {
+                    reader.Read();
                 }
             }
 

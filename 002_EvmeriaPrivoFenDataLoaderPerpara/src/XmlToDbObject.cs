@@ -387,7 +387,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 
@@ -524,7 +533,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -597,7 +615,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -752,7 +779,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -988,7 +1024,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -1156,7 +1201,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -1348,7 +1402,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -1507,7 +1570,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
@@ -1559,7 +1631,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 							reader.Read ();
 							break;
 						}														
+						default:
+						{
+							reader.Skip ();
+							break;
+						}
 					}
+				}
+				else
+				{
+					reader.Read ();
 				}
 			}
 			
