@@ -63,6 +63,15 @@ namespace CyneRen.Tests
         }
 
         [Fact]
+        public void ExternalTableCommandNamesItsOwnTableAndFile()
+        {
+            string command = PatientStatus.CreateExternalTableCommand("Extract/FLAT_PATIENTSTATUS.txt");
+            Assert.StartsWith("CREATE TABLE EXT_PATIENTSTATUS EXTERNAL 'Extract/FLAT_PATIENTSTATUS.txt'", command);
+            Assert.Contains("PATIENTTYPESCHEME CHAR(20)", command);
+            Assert.DoesNotContain("))", command);
+        }
+
+        [Fact]
         public void FlatXmlFilesBecomeFixedWidthFiles()
         {
             string saveLocation = ConfigurationManager.AppSettings["BaseSaveLocation"];
