@@ -207,7 +207,7 @@ namespace Evmeria.PrivoFen.Logging
 
             // Each call opens and closes the file. If another process holds it locked, this throws
             // IOException to the caller.
-            File.AppendAllText(strFileDir, DateTime.Now + " - " + source.ToString() + " \t - " + message.ToString() + " \r\n");
+            File.AppendAllText(strFileDir, DateTime.Now + " - " + loglevel + " - " + source.ToString() + " \t - " + message.ToString() + " \r\n");
         }
     }
    
