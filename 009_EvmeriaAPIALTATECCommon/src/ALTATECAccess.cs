@@ -220,6 +220,8 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             {
                 m_emPACC.SetValues(cdb, password, userid, productId, clinicalIp);
             }
+            else
+                return false;
 
             if (m_emPACC.LoggedIn)
                 return true;
