@@ -78,6 +78,12 @@ namespace CyneRen.Tests
                 countdown.Signal();
                 Assert.True(waiter.Join(2000));
             }
+            using (var empty = new Countdown(0))
+            {
+                var waiter = new Thread(empty.Wait) { IsBackground = true };
+                waiter.Start();
+                Assert.True(waiter.Join(2000));
+            }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace VelroVia.API
     /// <summary>
     /// Base for a repeating job: each tick runs DoWork once, then the timer waits TimerInterval ms
     /// before the next tick. Overrides of DoWork must end by calling base.DoWork(), since only that
-    /// path clears m_running and restarts the timer.
+    /// path, or a DoWork that throws, clears m_running and restarts the timer.
     /// </summary>
     public abstract class EvmeriaService : IDisposable
     {
@@ -28,6 +28,7 @@ namespace VelroVia.API
         bool m_paused;
 
         bool m_running;
+        bool m_stopped;
         DateTime m_lastStarted;
         Timer m_timer;
         public EvmeriaService()
@@ -38,8 +39,8 @@ namespace VelroVia.API
 
         /// <summary>
         /// m_running skips ticks that arrive while a run is still in progress. If DoWork throws
-        /// before reaching the base call, m_running stays true and the timer stays stopped, so no
-        /// further runs happen.
+        /// before reaching the base call, WorkComplete runs here instead, so the next tick still
+        /// comes.
         /// </summary>
         void m_timer_Elapsed(object sender, ElapsedEventArgs e)
         {
@@ -62,7 +63,7 @@ namespace VelroVia.API
                     Logger.LogError(this.ToString(), ex.Message, true);
                     if (ex.InnerException != null)
                         Logger.LogError(this.ToString(), ex.InnerException.Message, true);
-
+                    WorkComplete();
                 }
                 Logger.LogInfo(this.ToString(), "dowork() complete and out of base class", false);
             }
@@ -91,8 +92,8 @@ namespace VelroVia.API
                 m_running = false;
                 Logger.LogInfo(this.ToString(), "WorkComplete for service, checking status before sleep", false);
                 // While paused the timer is left stopped; ContinueService restarts it with the
-                // interval PauseService set.
-                if (!m_paused)
+                // interval PauseService set. Once stopped, only StartService restarts it.
+                if (!m_paused && !m_stopped)
                 {
                     m_lastStarted = DateTime.Now;
                     m_timer.Interval = m_totalInterval;
@@ -117,6 +118,7 @@ namespace VelroVia.API
         {
             try
             {
+                m_stopped = false;
                 m_lastStarted = DateTime.Now;
                 // The first run comes after one second; later runs use TimerInterval.
                 m_timer.Interval = 1000;
@@ -184,8 +186,8 @@ namespace VelroVia.API
         {
             try
             {
-                // Only the timer is stopped; a run in progress still restarts it in WorkComplete
-                // unless paused.
+                // A run in progress does not restart the timer in WorkComplete.
+                m_stopped = true;
                 m_timer.Stop();
             }
             catch (Exception ex)
@@ -200,6 +202,7 @@ namespace VelroVia.API
         {
             if (m_running == true)
                 StopService();
+            m_timer.Dispose();
         }
 
     }

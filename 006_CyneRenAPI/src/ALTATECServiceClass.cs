@@ -98,9 +98,6 @@ namespace CyneRen.API
             try
             {
                 StopWatch watch = new StopWatch();
-                // Sign is not fixed here. A positive or a negative value both mean that many
-                // months back, and zero skips appointments.
-                int numberOfMonthsAppointments = WebServiceAccess.GetAppointmentRequirements(practice);
                 DateTime startedWorkAt = DateTime.Now;
                 List<Patient> extractedPatients = new List<Patient>();
 
@@ -110,6 +107,10 @@ namespace CyneRen.API
                 practice = GetPracticeCode(orgDetails);
 
                 Logger.LogInfo(this.ToString(), string.Format("practice found: {0}", practice.ToString()), false);
+
+                // Sign is not fixed here. A positive or a negative value both mean that many
+                // months back, and zero skips appointments.
+                int numberOfMonthsAppointments = WebServiceAccess.GetAppointmentRequirements(practice);
 
                 // Get date of last successful run
                 DateTime lastSuccessfulRunDate = WebServiceAccess.GetLastSuccessfulRunDate(practice);
@@ -136,10 +137,10 @@ namespace CyneRen.API
 
 
                     int patientSequenceToFrom = 0;
-                    // Status 3 means another page follows; any other status ends the loop after
-                    // that page is parsed. A non-numeric status throws to the outer catch, so
-                    // LogSuccessfulRun is skipped and the next run falls back to this full
-                    // extraction again.
+                    // Status 3 means another page follows, starting after the last patient read;
+                    // any other status ends the loop after that page is parsed. A non-numeric
+                    // status throws to the outer catch, so LogSuccessfulRun is skipped and the
+                    // next run falls back to this full extraction again.
                     while (extractMore == 3)
                     {
                         // This method returns an integer indicating whether more patients are available to extract >>>> status = 3 (3 means more patients available
@@ -149,6 +150,10 @@ namespace CyneRen.API
                         // This returns an integer indicating whether more patients are availble to be extracted or whether all patients have been extracted
                         extractMore = int.Parse(res[0].ToString());
                         ParseXml((XmlDocument)res[1], extractedPatients, PatientType.MEDICAL);
+                        if (extractMore == 3)
+                        {
+                            patientSequenceToFrom = extractedPatients.Last().PatientNumber;
+                        }
                     }
                 }
                 // Altatec database has changed since last run. Check emises for those patients who have changed yourself. 
@@ -173,6 +178,7 @@ namespace CyneRen.API
 
                 Logger.LogInfo(this.ToString(), string.Format("Altatec returned {0} changed patient from {1} ",extractedPatients.Count, lastSuccessfulRunDate.ToString()), false);
                 watch.Start();
+                bool allPatientsLoaded = true;
                 for (int patientCounter = 0; patientCounter < extractedPatients.Count; patientCounter++)
                 {
                     int patientId = extractedPatients[patientCounter].PatientNumber;
@@ -184,7 +190,8 @@ namespace CyneRen.API
 
                     Logger.LogInfo(this.ToString(), string.Format("processing patient {0}", patientId.ToString()), false);
                     // A failure here is logged and the loop moves on to the next patient. That
-                    // patient's remaining calls and the throttling sleep are skipped.
+                    // patient's remaining calls and the throttling sleep are skipped, and the run
+                    // is not recorded as successful.
                     try
                     {
                         watch.Lap();
@@ -294,6 +301,7 @@ namespace CyneRen.API
                     catch (Exception exx)
                     {
                         WebServiceAccess.LogError(exx, this.ToString());
+                        allPatientsLoaded = false;
                     }
                 }
 
@@ -301,14 +309,18 @@ namespace CyneRen.API
                 watch.Stop();
 
                 // Reached only when the whole run got this far. A failure earlier leaves the old
-                // interval in place and records no successful run, so the next run uses the old
-                // last-run date.
+                // interval in place, and a failure earlier or for any patient records no
+                // successful run, so the next run uses the old last-run date.
                 TimerInterval = WebServiceAccess.GetPollInterval(practice);
-                WebServiceAccess.LogSuccessfulRun(practice, startedWorkAt);
+                if (allPatientsLoaded)
+                {
+                    WebServiceAccess.LogSuccessfulRun(practice, startedWorkAt);
+                }
             }
             catch (Exception exx)
             {
                 Logger.LogError(this.ToString(), exx.Message, false);
+                m_altatecAccess.Logout();
             }
             // Runs after a failed run too, so the timer restarts for the next tick.
             base.DoWork();
@@ -565,9 +577,9 @@ namespace CyneRen.API
         }
 
         /// <summary>
-        /// Patient and DBID are looked up in the root element's namespace. A repeated DBID always
-        /// upgrades the stored entry to MEDICAL, even when both copies came from the demographic
-        /// list. A non-integer DBID throws, and the rest of the document is not parsed.
+        /// Patient and DBID are looked up in the root element's namespace. A repeated DBID takes
+        /// this list's type, so a patient already listed becomes MEDICAL only when met again in a
+        /// medical list. A non-integer DBID throws, and the rest of the document is not parsed.
         /// </summary>
         private void ParseXml(XmlDocument xml, List<Patient> patients, PatientType patType = PatientType.MEDICAL)
         {
@@ -597,7 +609,7 @@ namespace CyneRen.API
                     }
                     else
                     {
-                        patients[patients.IndexOf(patient)].PatType = PatientType.MEDICAL;
+                        patients[patients.IndexOf(patient)].PatType = patType;
                     }
                 }
             }

@@ -9,8 +9,8 @@ namespace CyneRen.API
 {
     /// <summary>
     /// Each stylesheet path comes from the app setting with the same name as its property. It is
-    /// compiled on first use and the instance is then reused for the life of the process, so edits
-    /// to a stylesheet file are not picked up until a restart.
+    /// compiled on first use and the instance is kept only once it has loaded, then reused for the
+    /// life of the process, so edits to a stylesheet file are not picked up until a restart.
     /// </summary>
     public static class ALTATECTransform
     {
@@ -22,11 +22,12 @@ namespace CyneRen.API
             {
                 if (m_DemographicsTransformToFlatPatientXml == null)
                 {
-                    m_DemographicsTransformToFlatPatientXml = new XslCompiledTransform();
+                    XslCompiledTransform transform = new XslCompiledTransform();
                     // The setting names the stylesheet to load. A missing setting or an unloadable
                     // stylesheet throws here, inside the caller's transform call, where that
-                    // caller's catch logs it.
-                    m_DemographicsTransformToFlatPatientXml.Load(ConfigurationManager.AppSettings["DemographicsTransformToFlatPatientXml"]);
+                    // caller's catch logs it. Nothing is kept then, so the next call loads again.
+                    transform.Load(ConfigurationManager.AppSettings["DemographicsTransformToFlatPatientXml"]);
+                    m_DemographicsTransformToFlatPatientXml = transform;
                 }
                 return m_DemographicsTransformToFlatPatientXml;
             }
@@ -39,8 +40,9 @@ namespace CyneRen.API
             {
                 if (m_DemographicsTransformToFlatCurrentStatusXml == null)
                 {
-                    m_DemographicsTransformToFlatCurrentStatusXml = new XslCompiledTransform();
-                    m_DemographicsTransformToFlatCurrentStatusXml.Load(ConfigurationManager.AppSettings["DemographicsTransformToFlatCurrentStatusXml"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["DemographicsTransformToFlatCurrentStatusXml"]);
+                    m_DemographicsTransformToFlatCurrentStatusXml = transform;
                 }
                 return m_DemographicsTransformToFlatCurrentStatusXml;
             }
@@ -53,8 +55,9 @@ namespace CyneRen.API
             {
                 if (m_MedicationToFlatXml == null)
                 {
-                    m_MedicationToFlatXml = new XslCompiledTransform();
-                    m_MedicationToFlatXml.Load(ConfigurationManager.AppSettings["MedicationToFlatXml"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["MedicationToFlatXml"]);
+                    m_MedicationToFlatXml = transform;
                 }
                 return m_MedicationToFlatXml;
             }
@@ -67,8 +70,9 @@ namespace CyneRen.API
             {
                 if (m_CodedToFlatXML == null)
                 {
-                    m_CodedToFlatXML = new XslCompiledTransform();
-                    m_CodedToFlatXML.Load(ConfigurationManager.AppSettings["CodedToFlatXML"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["CodedToFlatXML"]);
+                    m_CodedToFlatXML = transform;
                 }
                 return m_CodedToFlatXML;
             }
@@ -85,8 +89,9 @@ namespace CyneRen.API
             {
                 if (m_DemographicsTransformToPatientCSV == null)
                 {
-                    m_DemographicsTransformToPatientCSV = new XslCompiledTransform();
-                    m_DemographicsTransformToPatientCSV.Load(ConfigurationManager.AppSettings["DemographicsTransformToPatientCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["DemographicsTransformToPatientCSV"]);
+                    m_DemographicsTransformToPatientCSV = transform;
                 }
                 return m_DemographicsTransformToPatientCSV;
             }
@@ -99,8 +104,9 @@ namespace CyneRen.API
             {
                 if (m_DemographicsTransformToCurrentStatusCSV == null)
                 {
-                    m_DemographicsTransformToCurrentStatusCSV = new XslCompiledTransform();
-                    m_DemographicsTransformToCurrentStatusCSV.Load(ConfigurationManager.AppSettings["DemographicsTransformToCurrentStatusCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["DemographicsTransformToCurrentStatusCSV"]);
+                    m_DemographicsTransformToCurrentStatusCSV = transform;
                 }
                 return m_DemographicsTransformToCurrentStatusCSV;
             }
@@ -113,8 +119,9 @@ namespace CyneRen.API
             {
                 if (m_FlatCodedToEventCSV == null)
                 {
-                    m_FlatCodedToEventCSV = new XslCompiledTransform();
-                    m_FlatCodedToEventCSV.Load(ConfigurationManager.AppSettings["FlatCodedToEventCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatCodedToEventCSV"]);
+                    m_FlatCodedToEventCSV = transform;
                 }
                 return m_FlatCodedToEventCSV;
             }
@@ -127,8 +134,9 @@ namespace CyneRen.API
             {
                 if (m_FlatCodedToLocationCSV == null)
                 {
-                    m_FlatCodedToLocationCSV = new XslCompiledTransform();
-                    m_FlatCodedToLocationCSV.Load(ConfigurationManager.AppSettings["FlatCodedToLocationCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatCodedToLocationCSV"]);
+                    m_FlatCodedToLocationCSV = transform;
                 }
                 return m_FlatCodedToLocationCSV;
             }
@@ -141,8 +149,9 @@ namespace CyneRen.API
             {
                 if (m_FlatCodedToLocationTypeCSV == null)
                 {
-                    m_FlatCodedToLocationTypeCSV = new XslCompiledTransform();
-                    m_FlatCodedToLocationTypeCSV.Load(ConfigurationManager.AppSettings["FlatCodedToLocationTypeCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatCodedToLocationTypeCSV"]);
+                    m_FlatCodedToLocationTypeCSV = transform;
                 }
                 return m_FlatCodedToLocationTypeCSV;
             }
@@ -154,8 +163,9 @@ namespace CyneRen.API
             {
                 if (m_FlatCodedToConsultationCSV == null)
                 {
-                    m_FlatCodedToConsultationCSV = new XslCompiledTransform();
-                    m_FlatCodedToConsultationCSV.Load(ConfigurationManager.AppSettings["FlatCodedToConsultationCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatCodedToConsultationCSV"]);
+                    m_FlatCodedToConsultationCSV = transform;
                 }
                 return m_FlatCodedToConsultationCSV;
             }
@@ -168,8 +178,9 @@ namespace CyneRen.API
             {
                 if (m_FlatMedicationToLocationTypeCSV == null)
                 {
-                    m_FlatMedicationToLocationTypeCSV = new XslCompiledTransform();
-                    m_FlatMedicationToLocationTypeCSV.Load(ConfigurationManager.AppSettings["FlatMedicationToLocationTypeCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatMedicationToLocationTypeCSV"]);
+                    m_FlatMedicationToLocationTypeCSV = transform;
                 }
                 return m_FlatMedicationToLocationTypeCSV;
             }
@@ -182,8 +193,9 @@ namespace CyneRen.API
             {
                 if (m_FlatMedicationToLocationCSV == null)
                 {
-                    m_FlatMedicationToLocationCSV = new XslCompiledTransform();
-                    m_FlatMedicationToLocationCSV.Load(ConfigurationManager.AppSettings["FlatMedicationToLocationCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatMedicationToLocationCSV"]);
+                    m_FlatMedicationToLocationCSV = transform;
                 }
                 return m_FlatMedicationToLocationCSV;
             }
@@ -196,8 +208,9 @@ namespace CyneRen.API
             {
                 if (m_FlatMedicationToIssuesCSV == null)
                 {
-                    m_FlatMedicationToIssuesCSV = new XslCompiledTransform();
-                    m_FlatMedicationToIssuesCSV.Load(ConfigurationManager.AppSettings["FlatMedicationToIssuesCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatMedicationToIssuesCSV"]);
+                    m_FlatMedicationToIssuesCSV = transform;
                 }
                 return m_FlatMedicationToIssuesCSV;
             }
@@ -210,8 +223,9 @@ namespace CyneRen.API
             {
                 if (m_FlatMedicationToDrugsCSV == null)
                 {
-                    m_FlatMedicationToDrugsCSV = new XslCompiledTransform();
-                    m_FlatMedicationToDrugsCSV.Load(ConfigurationManager.AppSettings["FlatMedicationToDrugsCSV"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["FlatMedicationToDrugsCSV"]);
+                    m_FlatMedicationToDrugsCSV = transform;
                 }
                 return m_FlatMedicationToDrugsCSV;
             }
@@ -224,8 +238,9 @@ namespace CyneRen.API
             {
                 if (m_GetOrganisationToFlatXml == null)
                 {
-                    m_GetOrganisationToFlatXml = new XslCompiledTransform();
-                    m_GetOrganisationToFlatXml.Load(ConfigurationManager.AppSettings["GetOrganisationToFlatXml"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["GetOrganisationToFlatXml"]);
+                    m_GetOrganisationToFlatXml = transform;
                 }
                 return m_GetOrganisationToFlatXml;
             }
@@ -237,8 +252,9 @@ namespace CyneRen.API
             {
                 if (m_GetPatientAppointmentsToFlatXml == null)
                 {
-                    m_GetPatientAppointmentsToFlatXml = new XslCompiledTransform();
-                    m_GetPatientAppointmentsToFlatXml.Load(ConfigurationManager.AppSettings["GetPatientAppointmentsToFlatXml"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["GetPatientAppointmentsToFlatXml"]);
+                    m_GetPatientAppointmentsToFlatXml = transform;
                 }
                 return m_GetPatientAppointmentsToFlatXml;
             }
@@ -250,8 +266,9 @@ namespace CyneRen.API
             {
                 if (m_GetMedicalRecordTransformToFlatXml == null)
                 {
-                    m_GetMedicalRecordTransformToFlatXml = new XslCompiledTransform();
-                    m_GetMedicalRecordTransformToFlatXml.Load(ConfigurationManager.AppSettings["GetMedicalRecordTransformToFlatXml"]);
+                    XslCompiledTransform transform = new XslCompiledTransform();
+                    transform.Load(ConfigurationManager.AppSettings["GetMedicalRecordTransformToFlatXml"]);
+                    m_GetMedicalRecordTransformToFlatXml = transform;
                 }
                 return m_GetMedicalRecordTransformToFlatXml;
             }
@@ -293,9 +310,10 @@ namespace CyneRen.API
             }
             catch (Exception e)
             {
-                // The error is logged and not rethrown, so the caller still gets a reader over
-                // whatever text the buffer holds.
+                // The error is logged and rethrown, so the caller never gets a reader over
+                // partial text.
                 Logger.LogError("ALTATECTransform", "Error in ReturnTransformedXml:" + e.Message, false);
+                throw;
             }
             // XmlReader.Create does not parse the text yet. Empty or malformed output therefore
             // surfaces at the caller's first Read, outside this method's catch.
@@ -349,10 +367,10 @@ namespace CyneRen.API
                     }
                     catch (Exception e)
                     {
-                        // The error is logged and swallowed, and the string is still taken from
-                        // the buffer, so a failed transform returns empty or partial text rather
-                        // than throwing.
+                        // The error is logged and rethrown, so a failed transform never passes
+                        // for empty or partial text.
                         Logger.LogError("ALTATECTransform", "Error in ReturnTransformedXmlAsString:" + e.Message, false);
+                        throw;
                     }
                     sReturn = sw.ToString();
                 }
@@ -361,13 +379,12 @@ namespace CyneRen.API
         }
 
         /// <summary>
-        /// Writes one type's output to a file in today's folder under BaseSaveLocation. Returns
-        /// true on every path: failures are only logged, so the result never tells a caller whether
-        /// a file was written. The no argument is used only in the APPOINTMENT file name.
+        /// Writes one type's output to a file in today's folder under BaseSaveLocation. Failures are
+        /// logged and return false. The no argument is used only in the APPOINTMENT file name.
         /// </summary>
         public static bool SaveTransformedXmlToDisk(XmlReader xml, int patientNumber, TransformType type,int no=0)
         {
-            XmlTextWriter writer = null;
+            XmlWriter writer = null;
             try
             {
                 // The folder name is day, month and four-digit year with no separators, taken from
@@ -394,7 +411,7 @@ namespace CyneRen.API
                         // day replaces it.
                         var filename = Path.Combine(sPath, string.Format("DEMOGRAPHICS_CURRENTSTATUS - {0}.csv", patientNumber));
 
-                        writer = new XmlTextWriter(filename, null);
+                        writer = XmlWriter.Create(filename, DemographicsTransformToCurrentStatusCSV.OutputSettings);
                         DemographicsTransformToCurrentStatusCSV.Transform(xml, writer);
                         // The writer is closed only if still open. A close failure is logged here,
                         // so it neither skips the break nor reaches the outer handlers.
@@ -428,7 +445,7 @@ namespace CyneRen.API
 
                     case TransformType.CODED_EVENT:
                         string OutputFile_CodedEvent = Path.Combine(sPath, string.Format("CODED_EVENT - {0}.csv", patientNumber));
-                        writer = new XmlTextWriter(OutputFile_CodedEvent, null);
+                        writer = XmlWriter.Create(OutputFile_CodedEvent, FlatCodedToEventCSV.OutputSettings);
 
                         FlatCodedToEventCSV.Transform(xml, writer);
                         if (writer.WriteState != WriteState.Closed)
@@ -440,7 +457,7 @@ namespace CyneRen.API
 
                     case TransformType.CODED_LOCATION:
                         string OutputFile_CodedLocation = Path.Combine(sPath, string.Format("CODED_LOCATION - {0}.csv", patientNumber));
-                        writer = new XmlTextWriter(OutputFile_CodedLocation, null);
+                        writer = XmlWriter.Create(OutputFile_CodedLocation, FlatCodedToLocationCSV.OutputSettings);
 
                         FlatCodedToLocationCSV.Transform(xml, writer);
                         if (writer.WriteState != WriteState.Closed)
@@ -452,7 +469,7 @@ namespace CyneRen.API
 
                     case TransformType.CODED_LOCATION_TYPE:
                         string OutputFile_CodedLocationType = Path.Combine(sPath, string.Format("CODED_LOCATION_TYPE - {0}.csv", patientNumber));
-                        writer = new XmlTextWriter(OutputFile_CodedLocationType, null);
+                        writer = XmlWriter.Create(OutputFile_CodedLocationType, FlatCodedToLocationTypeCSV.OutputSettings);
 
                         FlatCodedToLocationTypeCSV.Transform(xml, writer);
                         if (writer.WriteState != WriteState.Closed)
@@ -477,7 +494,7 @@ namespace CyneRen.API
                         break;
                     case TransformType.MEDICATION_DRUG_PREPARATION:
                         string OutputFile_MedicationDrug = Path.Combine(sPath, string.Format("MEDICATION_DRUG_PREPARATION - {0}.csv", patientNumber));
-                        writer = new XmlTextWriter(OutputFile_MedicationDrug, null);
+                        writer = XmlWriter.Create(OutputFile_MedicationDrug, FlatMedicationToDrugsCSV.OutputSettings);
 
                         FlatMedicationToDrugsCSV.Transform(xml, writer);
                         if (writer.WriteState != WriteState.Closed)
@@ -502,7 +519,7 @@ namespace CyneRen.API
                         break;
                     case TransformType.MEDICATION_LOCATION:
                         string OutputFile_MedicationLocation = Path.Combine(sPath, string.Format("MEDICATION_LOCATION - {0}.csv", patientNumber));
-                        writer = new XmlTextWriter(OutputFile_MedicationLocation, null);
+                        writer = XmlWriter.Create(OutputFile_MedicationLocation, FlatMedicationToLocationCSV.OutputSettings);
 
                         FlatMedicationToLocationCSV.Transform(xml, writer);
                         if (writer.WriteState != WriteState.Closed)
@@ -513,7 +530,7 @@ namespace CyneRen.API
                         break;
                     case TransformType.MEDICATION_LOCATION_TYPE:
                         string OutputFile_MedicationLocationType = Path.Combine(sPath, string.Format("MEDICATION_LOCATION_TYPE - {0}.csv", patientNumber));
-                        writer = new XmlTextWriter(OutputFile_MedicationLocationType, null);
+                        writer = XmlWriter.Create(OutputFile_MedicationLocationType, FlatMedicationToLocationTypeCSV.OutputSettings);
 
                         FlatMedicationToLocationTypeCSV.Transform(xml, writer);
                         if (writer.WriteState != WriteState.Closed)
@@ -571,10 +588,12 @@ namespace CyneRen.API
             catch (InvalidOperationException ioe)
             {
                 Logger.LogError("ALTATECTransform", "Error in SaveTransformedXmlToDisk when closing stream: " + ioe.Message, false);
+                return false;
             }
             catch (Exception e)
             {
                 Logger.LogError("ALTATECTransform", "Error in SaveTransformedXmlToDisk:" + e.Message, false);
+                return false;
 
             }
             finally

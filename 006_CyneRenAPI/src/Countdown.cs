@@ -12,7 +12,8 @@ namespace CyneRen.API
         {
             this.total = total;
             current = total;
-            done = new ManualResetEvent(false);
+            // A zero total has nothing to count down, so it starts released.
+            done = new ManualResetEvent(total <= 0);
         }
         public void Signal()
         {
