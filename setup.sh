@@ -20,4 +20,4 @@ as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtAc "$1"; }
 [ "$(as_postgres "select 1 from pg_database where datname = 'privofen'")" = 1 ] ||
     as_postgres "create database privofen owner privofen"
 PGPASSWORD=privofen psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -U privofen -d privofen \
-    -f 010_EvmeriaPrivoFenData/Database/CreateTables.sql
+    -f Evmeria.PrivoFen.Data/Database/CreateTables.sql

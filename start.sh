@@ -6,7 +6,7 @@ set -e
 cd "$(dirname "$0")"
 ./setup.sh
 dotnet build CyneRen.sln
-bin="$PWD/006_CyneRenAPI/bin/Debug/net48"
+bin="$PWD/CyneRen.API/bin/Debug/net48"
 cp stubs/ClinicalSystem/bin/Debug/net48/ClinicalSystem.dll "$bin/"
 [ -d "$bin/ClinicalSystemData" ] || cp -r stubs/ClinicalSystem/Data "$bin/ClinicalSystemData"
 mono stubs/ReportingService/bin/Debug/net48/ReportingService.exe &
