@@ -1,8 +1,13 @@
+using System;
+using System.Globalization;
+using System.Xml;
+using Evmeria.API.AllSystem.Common;
+using CyneRen.Core;
+using Evmeria.PrivoFen.Logging;
+
 namespace Evmeria.API.ALTATEC.Common
-{using System;
-using System.Globalization;using System.Xml;
-using Evmeria.API.AllSystem.Common;using CyneRen.Core;
-using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
+{
+    public class ALTATECAccess : IAccess
     {
         /// <summary>
         /// Every query goes through this object and gets three out values back: the XML text, a
@@ -24,23 +29,23 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
         /// </summary>
         public XmlDocument GetPatientDemographics(int patNumber)
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
-                m_emPACC.GetPatientDemographics(m_emPACC.SessionID, patNumber, out kar, out qar, out iVar);
+                m_emPACC.GetPatientDemographics(m_emPACC.SessionID, patNumber, out xml, out message, out status);
 
                 // Convert.ToInt32 turns a null status into 0, so a missing status takes the
                 // failure branch instead of throwing.
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -49,16 +54,16 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             }
 
             
-            return redXmlDoc;
+            return xmlDoc;
 
         }
 
         public XmlDocument GetChangedPatients(DateTime since)
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
@@ -66,14 +71,14 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                 // replaced by the current culture's date and time separators.
                 m_emPACC.GetChangedPatients(
                     m_emPACC.SessionID, 
-                    since.ToString("dd/MM/yyyy HH:mm"), out kar, out qar, out iVar);
+                    since.ToString("dd/MM/yyyy HH:mm"), out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -82,26 +87,26 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             }
 
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         public XmlDocument GetCodedRecord(int patNumber)
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
-                m_emPACC.GetCodedRecord(m_emPACC.SessionID, patNumber, out kar, out qar, out iVar);
+                m_emPACC.GetCodedRecord(m_emPACC.SessionID, patNumber, out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -110,26 +115,26 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             }
 
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         public XmlDocument GetEvents(int patNumber)
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
-                m_emPACC.GetEvents(m_emPACC.SessionID, patNumber, 0, out kar, out qar, out iVar);
+                m_emPACC.GetEvents(m_emPACC.SessionID, patNumber, 0, out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -138,26 +143,26 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             }
 
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         public XmlDocument GetMedicationIssues(int patNumber)
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
-                m_emPACC.GetMedicationIssues(m_emPACC.SessionID, patNumber, 365, out kar, out qar, out iVar);
+                m_emPACC.GetMedicationIssues(m_emPACC.SessionID, patNumber, 365, out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -166,27 +171,27 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             }
 
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         public XmlDocument GetChangedPatientMedical(DateTime since)
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
                 // The date is sent in the same text form as in GetChangedPatients.
-                m_emPACC.GetChangedPatientsMR(m_emPACC.SessionID, since.ToString("dd/MM/yyyy HH:mm"), out kar, out qar, out iVar);
+                m_emPACC.GetChangedPatientsMR(m_emPACC.SessionID, since.ToString("dd/MM/yyyy HH:mm"), out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -195,7 +200,7 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
             }
 
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         /// <summary>
@@ -239,21 +244,21 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
 
         public XmlDocument GetOrganisationDetails()
         {
-            XmlDocument redXmlDoc = null;
-            object kar;
-            object qar;
-            object iVar;
+            XmlDocument xmlDoc = null;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
-                m_emPACC.GetOrganisation(m_emPACC.SessionID, out kar, out qar, out iVar);
+                m_emPACC.GetOrganisation(m_emPACC.SessionID, out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -261,64 +266,64 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                 }
             }
             
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         public XmlDocument GetMedicalRecord(int patNumber)
         {
-            XmlDocument redXmlDoc = null;
+            XmlDocument xmlDoc = null;
 
-            object kar;
-            object qar;
-            object iVar;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
                 m_emPACC.GetMedicalRecord(m_emPACC.SessionID, patNumber,
-                                                    out kar, out qar, out iVar);
+                                                    out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
                 {
-                    // Each non-success status is logged with the patient number and the message
-                    // from qar, then turned into an exception so callers can tell the cases apart.
+                    // Each non-success status is logged with the patient number and the message,
+                    // then turned into an exception so callers can tell the cases apart.
                     // Status 2 and 4 both raise UnauthorizedAccessException, 3 raises
                     // ArgumentException, and anything else raises a plain Exception.
-                    switch (Convert.ToInt32(iVar))
+                    switch (Convert.ToInt32(status))
                     {
                         case 2:
                             Logger.LogError(ToString(),
                                 string.Format(
                                     @"Patient: {0} failed with Error: {1}"
-                                    , patNumber, qar.ToString()));
+                                    , patNumber, message.ToString()));
                             throw new
                                 UnauthorizedAccessException(
                                 @"Access Denied to the privofen clinical system");
                         case 3:
                             Logger.LogError(ToString(),
                                 string.Format(@"Patient: {0} failed with Error: {1}"
-                                , patNumber, qar.ToString()));
+                                , patNumber, message.ToString()));
                             throw new
                                 ArgumentException(
                                 @"The Patient passed to the PrivoFen API was not found");
                         case 4:
                             Logger.LogError(ToString(),
                                 string.Format(@"Patient: {0} failed with Error: {1}"
-                                , patNumber, qar.ToString()));
+                                , patNumber, message.ToString()));
                             throw new
                                 UnauthorizedAccessException(
                                 @"The patient record requested is restricted");
                         default:
                             Logger.LogError(ToString(),
                                 string.Format(@"Patient: {0} failed with Error: {1}"
-                                , patNumber, qar.ToString()));
+                                , patNumber, message.ToString()));
                             throw new
                                 Exception(
                                 @"There was an unspecified error retrieving the medical record from altatec");
@@ -326,17 +331,17 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                 }
             }
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         public XmlDocument GetPatientAppointments(DateTime @from, DateTime to, int patNumber)
         {
 
-            XmlDocument redXmlDoc = null;
+            XmlDocument xmlDoc = null;
 
-            object kar;
-            object qar;
-            object iVar;
+            object xml;
+            object message;
+            object status;
 
             if (Login())
             {
@@ -346,14 +351,14 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                 m_emPACC.GetPatientAppointments(m_emPACC.SessionID,
                     patNumber.ToString(), @from.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture),
                     to.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture),
-                                                    out kar, out qar, out iVar);
+                                                    out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        redXmlDoc = new XmlDocument();
-                        redXmlDoc.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
@@ -361,7 +366,7 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                     // Nothing is logged before these throws. Status 3 means the patient has no
                     // appointments in the period, so an empty range surfaces as ArgumentException
                     // rather than a null result.
-                    switch (Convert.ToInt32(iVar))
+                    switch (Convert.ToInt32(status))
                     {
                         case 2:
                             throw new 
@@ -383,7 +388,7 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                 }
             }
 
-            return redXmlDoc;
+            return xmlDoc;
         }
 
         /// <summary>
@@ -392,34 +397,33 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
         /// </summary>
         public object[] GetPatientSequence(int startId, int numberOfPatients)
         {
-            XmlDocument xd = null;
-            object kar, qar;
+            XmlDocument xmlDoc = null;
+            object xml, message;
             // This initial value gives the returned array a first element even when login fails.
             // In that case the element is this bare object, not a status number, and
             // Convert.ToInt32 on it throws InvalidCastException.
-            var iVar = new object();
+            var status = new object();
 
             if (Login())
             {
                 m_emPACC.GetPatientSequence(m_emPACC.SessionID, startId, numberOfPatients,
-                                                out kar, out qar, out iVar);
+                                                out xml, out message, out status);
 
-                if (Convert.ToInt32(iVar) == 1)
+                if (Convert.ToInt32(status) == 1)
                 {
-                    if (kar != null)
+                    if (xml != null)
                     {
-                        xd = new XmlDocument();
-                        xd.LoadXml(kar.ToString());
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.LoadXml(xml.ToString());
                     }
                 }
                 else
                 {
-                    switch (Convert.ToInt32(iVar))
+                    switch (Convert.ToInt32(status))
                     {
-                        // Status -1 puts the message from qar into the exception text and is not
-                        // logged.
+                        // Status -1 puts the message into the exception text and is not logged.
                         case -1:
-                            throw new Exception(@"Technical Error getting patients from altatec: " + qar);
+                            throw new Exception(@"Technical Error getting patients from altatec: " + message);
                         case 2:
                             Logger.LogError(ToString(), @"Access Denied to the altatec clinical system");
                             throw new UnauthorizedAccessException(@"Access Denied to the altatec clinical system");
@@ -440,7 +444,8 @@ using Evmeria.PrivoFen.Logging;public class ALTATECAccess : IAccess
                 // document.
                 Logger.LogError(ToString(), @"Could not login to PRIVOFEN");
             }
-            return new object[] { iVar, xd };
+            return new object[] { status, xmlDoc };
         }
         #endregion
-    }}
+    }
+}
