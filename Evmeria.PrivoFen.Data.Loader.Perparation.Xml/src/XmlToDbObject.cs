@@ -166,16 +166,16 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 			// This is the first use of FlatXmlFiles, and it sits outside the try. A missing or
 			// null folder setting therefore throws out of PrepareData instead of being logged.
 			Logger.LogInfo(this.ToString(), "About to read " + FlatXmlFiles.GetLength(0) + "files from xml folder", true);
-			foreach (string files in FlatXmlFiles)
+			foreach (string file in FlatXmlFiles)
 			{
-				Logger.LogInfo (ToString (), "About to read " + files, true);
+				Logger.LogInfo (ToString (), "About to read " + file, true);
 				// A failing file is logged and skipped, and the loop carries on with the next
 				// file. Records finished earlier in that file stay in the lists. The record being
 				// read when the error hit is lost, because each Populate method adds its object
 				// only after the closing tag.
 				try
 				{
-					using (XmlTextReader reader = new XmlTextReader (files))
+					using (XmlTextReader reader = new XmlTextReader (file))
 					{
 						// With no resolver, external resources such as DTDs or entities referenced
 						// by the file are not fetched.
@@ -185,15 +185,15 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 				}
 				catch (XmlException e)
 				{
-					Logger.LogError (ToString (), "Xml Error reading flat xml file " + files + e.Message, false);
+					Logger.LogError (ToString (), "Xml Error reading flat xml file " + file + e.Message, false);
 				}
-				catch (IOException e2)
+				catch (IOException e)
 				{
-					Logger.LogError(ToString(), "IO Error reading flat xml file " + files + e2.Message, false);
+					Logger.LogError(ToString(), "IO Error reading flat xml file " + file + e.Message, false);
 				}
-				catch (Exception e3)
+				catch (Exception e)
 				{
-					Logger.LogError(ToString(), "Error reading flat xml file " + files + e3.Message, false);
+					Logger.LogError(ToString(), "Error reading flat xml file " + file + e.Message, false);
 				}
 			}
 		}
