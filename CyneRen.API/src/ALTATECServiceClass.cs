@@ -182,7 +182,6 @@ namespace CyneRen.API
                 for (int patientCounter = 0; patientCounter < extractedPatients.Count; patientCounter++)
                 {
                     int patientId = extractedPatients[patientCounter].PatientNumber;
-                    PatientType patType = extractedPatients[patientCounter].PatType;
 
                     // A new loader per patient, so each patient's parsed data is kept apart from
                     // the others'.
@@ -215,10 +214,10 @@ namespace CyneRen.API
                                     // Made negative once and left that way, so later patients see
                                     // the value already negative and it is not flipped back. For
                                     // example, 6 and -6 both give a start six months ago.
-                                    numberOfMonthsAppointments = numberOfMonthsAppointments * (int)-1;
+                                    numberOfMonthsAppointments = numberOfMonthsAppointments * -1;
                                 }
 
-                                DateTime appStartDate = DateTime.Now.AddMonths((0 + numberOfMonthsAppointments));
+                                DateTime appStartDate = DateTime.Now.AddMonths(numberOfMonthsAppointments);
                                 // Appointments are requested in 89-day windows until the start
                                 // passes now. Six months back is about 182 days, so the windows
                                 // start at day 0, 89 and 178, which makes three calls, and the
@@ -264,8 +263,8 @@ namespace CyneRen.API
                             XmlDocument demographics = m_altatecAccess.GetPatientDemographics(patientId);
                             if (demographics != null)
                             {
-                                string transformedString1 = FlattenXmlToString(demographics, TransformType.DEMOGRAPHICS_PATIENT);
-                                xmlLoader.ParseXmlString(transformedString1);
+                                string transformedString = FlattenXmlToString(demographics, TransformType.DEMOGRAPHICS_PATIENT);
+                                xmlLoader.ParseXmlString(transformedString);
                             }
                         }
                         if (callsToMake.Contains("GetCodedRecord"))
@@ -273,8 +272,8 @@ namespace CyneRen.API
                             XmlDocument codedRecord = m_altatecAccess.GetCodedRecord(patientId);
                             if (codedRecord != null)
                             {
-                                string transformedString2 = FlattenXmlToString(codedRecord, TransformType.CODED_CONSULTATION);
-                                xmlLoader.ParseXmlString(transformedString2);
+                                string transformedString = FlattenXmlToString(codedRecord, TransformType.CODED_CONSULTATION);
+                                xmlLoader.ParseXmlString(transformedString);
                             }
                         }
 
@@ -283,8 +282,8 @@ namespace CyneRen.API
                             XmlDocument medications = m_altatecAccess.GetMedicationIssues(patientId);
                             if (medications != null)
                             {
-                                string transformedString3 = FlattenXmlToString(medications, TransformType.MEDICATION_ISSUES);
-                                xmlLoader.ParseXmlString(transformedString3);
+                                string transformedString = FlattenXmlToString(medications, TransformType.MEDICATION_ISSUES);
+                                xmlLoader.ParseXmlString(transformedString);
                             }
                         }
 
@@ -501,7 +500,7 @@ namespace CyneRen.API
                 }
                 string filename = Path.Combine(saveDir, string.Format(@"MEDICALRECORD - {0}.XML", patNumber));
 
-                File.WriteAllText(filename, mr.OuterXml.ToString());
+                File.WriteAllText(filename, mr.OuterXml);
             }
             catch (Exception exx)
             {

@@ -30,7 +30,7 @@ namespace CyneRen.API
         }
         public void Dispose()
         {
-            ((IDisposable)done).Dispose();
+            done.Dispose();
         }
     }
 }

@@ -220,9 +220,9 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
             return bResult;
         }
 
-        private void Load(Object list)
+        private void Load(IEnumerable<IDbObject> list)
         {
-            foreach (IDbObject item in ((IEnumerable<IDbObject>)list))
+            foreach (IDbObject item in list)
             {
                 OdbcCommandExecutor.ExecuteNonQuery(item.ToInsertString());
             }            

@@ -45,10 +45,10 @@ namespace Evmeria.PrivoFen.Logging
         /// </summary>
         public static bool LogWarning(string source, string message, bool force = false)
         {
-            bool mSuccess = true;
+            bool success = true;
             // For example, WARNING (2) passes ERROR (1) and WARNING (2) but not INFO (3) or QA
             // (4). force bypasses the level, even OFF.
-            if ((int)LogLevel >= (int)LogLevels.WARNING || force)
+            if (LogLevel >= LogLevels.WARNING || force)
             {
                 // A missing LogToEventViewer or LogToFile key throws outside the try, so the
                 // exception reaches the caller.
@@ -67,11 +67,11 @@ namespace Evmeria.PrivoFen.Logging
                     }
                     catch
                     {
-                        mSuccess = false;
+                        success = false;
                     }
                 }
             }
-            if ((int)LogLevel >= (int)LogLevels.WARNING || force)
+            if (LogLevel >= LogLevels.WARNING || force)
             {
                 if ((ConfigurationManager.AppSettings["LogToFile"].ToUpper()) == "TRUE")
                 {
@@ -79,15 +79,15 @@ namespace Evmeria.PrivoFen.Logging
                 }
             }
             // The result covers only the event log write. File write exceptions propagate instead.
-            return mSuccess;
+            return success;
         }
         /// <summary>
         /// This is info marker for logging purpose
         /// </summary>
         public static bool LogInfo(string source, string message, bool force = false)
         {
-            bool mSuccess = true;
-            if ((int)LogLevel >= (int)LogLevels.INFO || force)
+            bool success = true;
+            if (LogLevel >= LogLevels.INFO || force)
             {
                 if ((ConfigurationManager.AppSettings["LogToEventViewer"].ToUpper()) == "TRUE")
                 {
@@ -102,26 +102,26 @@ namespace Evmeria.PrivoFen.Logging
                     }
                     catch
                     {
-                        mSuccess = false;
+                        success = false;
                     }
                 }
             }
-            if ((int)LogLevel >= (int)LogLevels.INFO || force)
+            if (LogLevel >= LogLevels.INFO || force)
             {
                 if ((ConfigurationManager.AppSettings["LogToFile"].ToUpper()) == "TRUE")
                 {
                     WriteToLogFile("INFO", source, message);
                 }
             }
-            return mSuccess;
+            return success;
         }
         /// <summary>
         /// This is Error marker for logging purpose
         /// </summary>
         public static bool LogError(string source, string message, bool force = false)
         {
-            bool mSuccess = true;
-            if ((int)LogLevel >= (int)LogLevels.ERROR || force)
+            bool success = true;
+            if (LogLevel >= LogLevels.ERROR || force)
             {
                 
                 if ((ConfigurationManager.AppSettings["LogToEventViewer"].ToUpper()) == "TRUE")
@@ -137,26 +137,26 @@ namespace Evmeria.PrivoFen.Logging
                     }
                     catch
                     {
-                        mSuccess = false;
+                        success = false;
                     }
                 }
             }
-            if ((int)LogLevel >= (int)LogLevels.ERROR || force)
+            if (LogLevel >= LogLevels.ERROR || force)
             {
                 if ((ConfigurationManager.AppSettings["LogToFile"].ToUpper()) == "TRUE")
                 {
                     WriteToLogFile("Error", source, message);
                 }
             }
-            return mSuccess;
+            return success;
         }
         /// <summary>
         /// This is QA level of loggging can be called in seperate occasion.
         /// </summary>
         public static bool LogQA(string source, string message, bool force = false)
         {
-            bool mSuccess = true;
-            if ((int)LogLevel >= (int)LogLevels.QA || force)
+            bool success = true;
+            if (LogLevel >= LogLevels.QA || force)
             {
 
                 if ((ConfigurationManager.AppSettings["LogToEventViewer"].ToUpper()) == "TRUE")
@@ -173,18 +173,18 @@ namespace Evmeria.PrivoFen.Logging
                     }
                     catch
                     {
-                        mSuccess = false;
+                        success = false;
                     }
                 }
             }
-            if ((int)LogLevel >= (int)LogLevels.QA || force)
+            if (LogLevel >= LogLevels.QA || force)
             {
                 if ((ConfigurationManager.AppSettings["LogToFile"].ToUpper()) == "TRUE")
                 {
                     WriteToLogFile("QA", source, message);
                 }
             }
-            return mSuccess;
+            return success;
         }
         /// <summary>
         /// This is a local method for appending log entries to a daily log file.

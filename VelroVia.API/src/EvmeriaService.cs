@@ -138,8 +138,6 @@ namespace VelroVia.API
         {
             try
             {
-                bool running = m_running;
-
                 TimeSpan timeElapsed = DateTime.Now.Subtract(m_lastStarted);
                 double elapsedmills = timeElapsed.TotalMilliseconds;
 
@@ -200,7 +198,7 @@ namespace VelroVia.API
 
         public void Dispose()
         {
-            if (m_running == true)
+            if (m_running)
                 StopService();
             m_timer.Dispose();
         }

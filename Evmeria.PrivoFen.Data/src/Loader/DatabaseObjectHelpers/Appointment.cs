@@ -284,7 +284,7 @@ namespace Evmeria.PrivoFen.Data.Loader.DatabaseObjectHelpers
         /// </summary>
         public string ToInsertString()
         {
-			 string result =
+			 return
                 @"insert into Appointment values ("+
 SqlLiteral(SlotID.PadRight(15).Substring(0, 15))+
 " , " +
@@ -317,7 +317,6 @@ SqlLiteral(HolderFirstNames.PadRight(300).Substring(0, 300))+
 SqlLiteral(HolderLastName.PadRight(120).Substring(0, 120))+
 ")"
 				;
-			return result;
         }
 
 		 /// <summary>

@@ -658,7 +658,7 @@ MedicationOrIssue=p[34];
         /// </summary>
         public string ToInsertString()
         {
-			 string result =
+			 return
                 @"insert into Issue values ("+
 SqlLiteral(DBID.PadRight(15).Substring(0, 15))+
 " , " +
@@ -731,7 +731,6 @@ SqlLiteral(DrugPreparationMapScheme.PadRight(10).Substring(0, 10))+
 SqlLiteral(MedicationOrIssue.PadRight(11).Substring(0, 11))+
 ")"
 				;
-			return result;
         }
 
 		 /// <summary>
