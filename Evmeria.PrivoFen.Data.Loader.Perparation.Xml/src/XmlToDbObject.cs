@@ -555,7 +555,7 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 		/// </summary>
 		private void PopulatePatientStatus (XmlTextReader reader)
 		{
-			PatientStatus update = new PatientStatus();
+			PatientStatus item = new PatientStatus();
 			
 			reader.Read ();
 			
@@ -568,50 +568,50 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 						// The element name here is PatientId, with a lower-case d.
 						case "PatientId":
 						{
-							update.PatientId = reader.ReadString();
+							item.PatientId = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "StatusDate":
 						{
-							update.StatusDate = reader.ReadString();
+							item.StatusDate = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "CodeValue":
 						{
 							// The CodeValue element is stored in the property CodeVaule.
-							update.CodeVaule = reader.ReadString();
+							item.CodeVaule = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "CodeScheme":
 						{
-							update.CodeScheme = reader.ReadString();
+							item.CodeScheme = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "CodeTerm":
 						{
-							update.CodeTerm = reader.ReadString();
+							item.CodeTerm = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "PatientTypeValue":
 						{
-							update.PatientTypeValue = reader.ReadString();
+							item.PatientTypeValue = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "PatientTypeTerm":
 						{
-							update.PatientTypeTerm = reader.ReadString();
+							item.PatientTypeTerm = reader.ReadString();
 							reader.Read ();
 							break;
 						}
 						case "PatientTypeScheme":
 						{
-							update.PatientTypeScheme = reader.ReadString();
+							item.PatientTypeScheme = reader.ReadString();
 							reader.Read ();
 							break;
 						}
@@ -628,7 +628,7 @@ namespace Evmeria.PrivoFen.Data.Loader.Perparation.Xml
 				}
 			}
 			
-			PatientStatus.Add (update);
+			PatientStatus.Add (item);
 		}
 
 		/// <summary>
