@@ -391,7 +391,6 @@ namespace CyneRen.API
                 // local DateTime.Today. Every call on the same day shares one folder, and a run
                 // that crosses midnight is split across two.
                 string sPath = Path.Combine(ConfigurationManager.AppSettings["BaseSaveLocation"], DateTime.Today.ToString("ddMMyyyy"));
-                string sCSVLocation = ConfigurationManager.AppSettings["TransformToCSVLocation"];
 
                 // CreateDirectory also succeeds when the folder already exists; the check only
                 // skips the call.
